@@ -1,0 +1,358 @@
+using IService.WebMonitor;
+using Microsoft.Extensions.Configuration;
+using Models.Enums;
+using Models.ViewModels;
+using NLog;
+using Service.Impersonation;
+using System.Security.Principal;
+
+namespace Service.WebMonitor
+{
+    /// <summary>
+    /// 檔案操作
+    /// </summary>
+    public class FileService : BaseService, IFileService
+    {
+
+        public FileService(LogEventInfo logEventInfo, IConfiguration config) : base(logEventInfo, config)
+        {
+
+        }
+
+        /// <summary>
+        /// 比較檔案
+        /// </summary>
+        /// <param name="scanDirList">掃描目錄集合</param>
+        /// <returns></returns>
+        public List<ErrorFileInfoVM> CompareFile(List<DirInfoVM> scanDirList)
+        {
+            List<ErrorFileInfoVM> errorFiles = new List<ErrorFileInfoVM>();
+
+            // 掃描根目錄
+            List<DirInfoVM> rootScanDirList = scanDirList
+                .Where(t => !t.IsExclude)
+                .ToList();
+
+            // 掃描排除目錄
+            List<DirInfoVM> excludeScanDirList = scanDirList
+                .Where(t => t.IsExclude)
+                .ToList();
+
+            // 備份資料夾路徑
+            var backupDir = _config.GetValue<string>("BackupDir");
+
+            // 開始逐一掃描掃描檔案
+            foreach (var scanDir in rootScanDirList)
+            {
+                var sourceDir = scanDir.DirPath;
+
+                // Path mapping rule: the backup copy of a path is BackupDir joined with the path
+                // minus its colons, e.g. "D:\Web\a.txt" maps to BackupDir\D\Web\a.txt.
+                var sourceRootDir = Path.GetFullPath(Path.Combine(sourceDir, @".."));
+
+                var targetDir = Path.Combine(backupDir, sourceDir.Replace(":", ""));
+
+                // 來源資料夾不存在則新增錯誤訊息
+                if (!Directory.Exists(sourceDir))
+                {
+                    errorFiles.Add(new ErrorFileInfoVM()
+                    {
+                        DirPath = scanDir.DirPath,
+                        ErrType = ErrTypeEnum.FileNotFound
+                    });
+                    continue;
+                }
+
+                // 來源資料夾存在則執行檔案比對
+                foreach (var item in Directory.GetFiles(sourceDir, "*.*", SearchOption.AllDirectories))
+                {
+                    var sourcePath = item;
+
+                    var targetPath = Path.Combine(backupDir, item.Replace(":", ""));
+
+                    // 排除指定目錄，如果是指定目錄的檔案則不進行比對
+                    var breakFlag = false;
+                    foreach (var dirInfo in excludeScanDirList)
+                    {
+                        // Exclusion is a plain substring test, so an excluded path matches
+                        // anywhere in the file path, not only as a leading folder.
+                        if (sourcePath.Contains(dirInfo.DirPath))
+                        {
+                            breakFlag = true;
+                            break;
+                        }
+                    }
+                    if (breakFlag)
+                    {
+                        continue;
+                    }
+
+                    // 來源目錄與備份目錄是否有檔案
+                    if (File.Exists(sourcePath) && !File.Exists(targetPath))
+                    {
+                        errorFiles.Add(new ErrorFileInfoVM()
+                        {
+                            DirPath = scanDir.DirPath,
+                            FilePath = sourcePath,
+                            ErrType = ErrTypeEnum.FileRedundancy
+                        });
+                    }
+                    // 檔案是否有被異動過，比對檔案的byte是否相同
+                    else
+                    {
+                        using (FileStream hashSource = File.OpenRead(sourcePath), hashBackup = File.OpenRead(targetPath))
+                        {
+                            // Files that differ in length are reported as modified without reading
+                            // their bytes.
+                            if (hashSource.Length != hashBackup.Length)
+                            {
+                                hashSource.Close();
+                                hashBackup.Close();
+                                errorFiles.Add(new ErrorFileInfoVM()
+                                {
+                                    DirPath = scanDir.DirPath,
+                                    FilePath = sourcePath,
+                                    ErrType = ErrTypeEnum.FileModified
+                                });
+                                continue;
+                            }
+
+                            int byteValueSource, byteValueBackup;
+
+                            // Reads both streams one byte at a time until they differ or both
+                            // reach end of file (-1); equal lengths mean the ends are reached
+                            // together.
+                            do
+                            {
+                                byteValueSource = hashSource.ReadByte();
+
+                                byteValueBackup = hashBackup.ReadByte();
+                            } while ((byteValueSource == byteValueBackup) && (byteValueSource != -1));
+
+                            if (byteValueSource != byteValueBackup)
+                            {
+                                errorFiles.Add(new ErrorFileInfoVM()
+                                {
+                                    DirPath = scanDir.DirPath,
+                                    FilePath = sourcePath,
+                                    ErrType = ErrTypeEnum.FileModified
+                                });
+                            }
+                        }
+
+                    }
+                }
+
+
+                // 檢查這個掃描目錄，有沒有額外的檔案
+                var targetDirList = Directory.GetFiles(targetDir, "*.*", SearchOption.AllDirectories);
+
+                foreach (var targetPath in targetDirList)
+                {
+                    // Reverses the colon-stripping mapping: strip BackupDir, drop up to the first
+                    // backslash, then restore the drive colon after the next segment, e.g.
+                    // "\D\Web\a.txt" becomes "D:\Web\a.txt". This needs BackupDir to be a plain
+                    // prefix with no trailing backslash.
+                    var sourcePath = targetPath.Replace(backupDir, "");
+
+                    var tmpIndex01 = sourcePath.IndexOf("\\");
+
+                    sourcePath = sourcePath.Substring(tmpIndex01 + 1);
+
+                    tmpIndex01 = sourcePath.IndexOf("\\");
+
+                    sourcePath = sourcePath.Substring(0, tmpIndex01) + ":" + sourcePath.Substring(tmpIndex01);
+
+                    // 排除指定目錄，如果是指定目錄的檔案則不進行比對
+                    var breakFlag = false;
+                    foreach (var dirInfo in excludeScanDirList)
+                    {
+                        if (sourcePath.Contains(dirInfo.DirPath))
+                        {
+                            breakFlag = true;
+                            break;
+                        }
+                    }
+                    if (breakFlag)
+                    {
+                        continue;
+                    }
+
+                    if (!File.Exists(sourcePath) && File.Exists(targetPath))
+                    {
+                        errorFiles.Add(new ErrorFileInfoVM()
+                        {
+                            DirPath = scanDir.DirPath,
+                            FilePath = sourcePath,
+                            ErrType = ErrTypeEnum.FileNotFound
+                        });
+                    }
+                }
+            }
+
+            return errorFiles;
+        }
+
+        /// <summary>
+        /// 還原檔案
+        /// </summary>
+        /// <param name="errorFiles">錯誤檔案集合</param>
+        /// <returns></returns>
+        public List<RollbackInfoVM> RollbackFile(List<ErrorFileInfoVM> errorFiles, List<DirInfoVM> dirInfos, string errorDirRootPath)
+        {
+            List<RollbackInfoVM> rollbackInfos = new List<RollbackInfoVM>();
+
+            foreach (var errorFile in errorFiles)
+            {
+                var rollbackInfo = new RollbackInfoVM()
+                {
+                    FileName = errorFile.FilePath is null ? errorFile.DirPath : errorFile.FilePath,
+                    ErrType = errorFile.ErrType,
+                };
+
+                // 還原根目錄
+                if (string.IsNullOrEmpty(errorFile.FilePath))
+                {
+                    // 備份根目錄
+                    var backupDir = _config.GetValue<string>("BackupDir");
+
+                    // 目的地目錄，預計要還原的路徑
+                    var sourceDir = errorFile.DirPath;
+
+                    var sourceRootDir = Path.GetFullPath(Path.Combine(sourceDir, @".."));
+
+                    // 來源目錄(備份檔路徑)
+                    var targetDir = Path.Combine(backupDir, sourceDir.Replace(":", ""));
+
+                    try
+                    {
+                        // Creates the directories first so that every file copy below has its
+                        // parent folder.
+                        foreach (var path in Directory.GetDirectories(targetDir, "*", SearchOption.AllDirectories))
+                        {
+                            var hashPath = path.Replace(backupDir, "");
+
+                            var tmpIndex01 = hashPath.IndexOf("\\");
+
+                            hashPath = hashPath.Substring(tmpIndex01 + 1);
+
+                            tmpIndex01 = hashPath.IndexOf("\\");
+
+                            hashPath = hashPath.Substring(0, tmpIndex01) + ":" + hashPath.Substring(tmpIndex01);
+
+                            Directory.CreateDirectory(hashPath);
+                        }
+
+                        foreach (var backupPath in Directory.GetFiles(targetDir, "*.*", SearchOption.AllDirectories))
+                        {
+                            var hashPath = backupPath.Replace(backupDir, "");
+
+                            var tmpIndex01 = hashPath.IndexOf("\\");
+
+                            hashPath = hashPath.Substring(tmpIndex01 + 1);
+
+                            tmpIndex01 = hashPath.IndexOf("\\");
+
+                            hashPath = hashPath.Substring(0, tmpIndex01) + ":" + hashPath.Substring(tmpIndex01);
+
+
+                            System.IO.File.Copy(backupPath, hashPath, true);
+                        }
+
+                        rollbackInfo.Success = true;
+                    }
+                    catch (Exception exc)
+                    {
+                        rollbackInfo.Success = false;
+                    }
+                    rollbackInfos.Add(rollbackInfo);
+                }
+                // 檔案還原
+                else
+                {
+                    // FirstOrDefault yields null when the error's DirPath is missing from
+                    // dirInfos; the dereference below then throws outside the try.
+                    var dirInfo = dirInfos
+                         .Where(y => errorFile.DirPath == y.DirPath)
+                         .FirstOrDefault();
+
+                    var sourceRootDir = Path.GetFullPath(Path.Combine(dirInfo.DirPath, @".."));
+
+                    // 備份檔案根目錄
+                    var backupDir = _config.GetValue<string>("BackupDir");
+
+                    // 最後一個\的位置，用來知道原檔的目錄名稱
+                    var index01 = dirInfo.DirPath.LastIndexOf("\\");
+
+                    // Keeps the leading backslash, e.g. "D:\Web" gives "\Web", so moved files land
+                    // under errorDirRootPath\Web.
+                    var lastDirName = dirInfo.DirPath.Substring(index01);
+
+                    // 錯誤檔案原本的路徑
+                    var temp = errorFile.FilePath;
+
+                    // 備份原檔的路徑
+                    var hashPath = Path.Combine(backupDir, errorFile.FilePath.Replace(":", ""));
+
+                    var rollBackPath = temp.Replace(dirInfo.DirPath, errorDirRootPath + lastDirName);
+
+                    var fileRootPath = Directory.GetParent(temp).ToString();
+
+                    var notChangeRootPath = Directory.GetParent(rollBackPath).ToString();
+
+                    try
+                    {
+                        if (!Directory.Exists(fileRootPath))
+                        {
+                            Directory.CreateDirectory(fileRootPath);
+                        }
+
+                        switch (errorFile.ErrType)
+                        {
+                            // 檔案不存在，直接還原
+                            case ErrTypeEnum.FileNotFound:
+                                // overwrite is false, so the copy fails if a file appeared at the
+                                // path after the scan.
+                                File.Copy(hashPath, temp, false);
+                                break;
+                            // 檔案異動，先移動被異動的檔案後還原
+                            case ErrTypeEnum.FileModified:
+                                if (!Directory.Exists(notChangeRootPath))
+                                {
+                                    Directory.CreateDirectory(notChangeRootPath);
+                                }
+                                // The altered file is moved aside before the backup is copied over
+                                // its path; the copy with overwrite false relies on this order.
+                                File.Move(temp, rollBackPath);
+                                File.Copy(hashPath, temp, false);
+                                break;
+                            // 檔案多增，移動多增的檔案
+                            case ErrTypeEnum.FileRedundancy:
+                                if (!Directory.Exists(notChangeRootPath))
+                                {
+                                    Directory.CreateDirectory(notChangeRootPath);
+                                }
+                                File.Move(temp, rollBackPath);
+                                break;
+                            default:
+                                break;
+                        }
+                        rollbackInfo.Success = true;
+                    }
+                    catch (Exception exc)
+                    {
+                        rollbackInfo.Success = false;
+                        rollbackInfo.FailedMessage = exc.Message;
+                        LogEventInfo eventInfo = new LogEventInfo();
+                        eventInfo.Message = $"還原發生錯誤，ErrorMessage:{exc.Message}，檔案:{temp}";
+                        eventInfo.Properties["UserId"] = WindowsIdentity.GetCurrent().Name;
+                        _logger.Error(eventInfo);
+                    }
+                    rollbackInfos.Add(rollbackInfo);
+                }
+            }
+
+            return rollbackInfos;
+        }
+    }
+}
