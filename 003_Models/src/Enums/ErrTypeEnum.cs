@@ -16,6 +16,18 @@ namespace Models.Enums
         /// <summary>
         /// 檔案新增
         /// </summary>
-        Add
+        Add,
+        /// <summary>
+        /// 檔案不存在，同 NoExist
+        /// </summary>
+        FileNotFound = NoExist,
+        /// <summary>
+        /// 檔案異動，同 Modify
+        /// </summary>
+        FileModified = Modify,
+        /// <summary>
+        /// 檔案多增，同 Add
+        /// </summary>
+        FileRedundancy = Add
     }
 }

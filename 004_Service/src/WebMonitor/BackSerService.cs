@@ -50,7 +50,7 @@ namespace Service.WebMonitor
                     // Writes the batch file to the working directory. The one-second waits give
                     // the write and the started process time before the file is deleted. Failures
                     // during installation are ignored, and the controller is returned either way.
-                    System.IO.File.WriteAllText("backservice.bat", string.Join('\n', shell));
+                    System.IO.File.WriteAllText("backservice.bat", string.Join("\n", shell));
 
                     System.Threading.Thread.Sleep(1000);
 

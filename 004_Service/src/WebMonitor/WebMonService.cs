@@ -149,7 +149,7 @@ namespace Service.WebMonitor
                     // then shows blank.
                     var ip = Dns.GetHostEntry(Dns.GetHostName()).AddressList.Where(t => t.AddressFamily == AddressFamily.InterNetwork).FirstOrDefault();
 
-                    var toEmails = mailAccount.Split(",").ToList();
+                    var toEmails = mailAccount.Split(',').ToList();
 
                     await _emailSender.SendEmailAsync(toEmails, $@"【網站偵測】竄改通知，IP:{ip}", backupMessage,null);
                 }
