@@ -26,7 +26,7 @@ namespace Service.Setting
         }
 
         /// <summary>
-        /// 更新检测目录设置
+        /// 更新檢測目錄設定
         /// </summary>
         public void UpdateScanDir(List<DirInfoVM> dirInfos)
         {
@@ -34,7 +34,7 @@ namespace Service.Setting
         }
 
         /// <summary>
-        /// 更新密码
+        /// 更新密碼
         /// </summary>
         public bool UpdatePasswordSetting(string password)
         {
@@ -42,7 +42,7 @@ namespace Service.Setting
         }
 
         /// <summary>
-        /// 更新提醒邮箱，以逗號串成一個字串
+        /// 更新提醒信箱，以逗號串成一個字串
         /// </summary>
         public bool UpdateMailSetting(List<string> mails)
         {
@@ -50,7 +50,7 @@ namespace Service.Setting
         }
 
         /// <summary>
-        /// 更新文件异常目录
+        /// 更新檔案異常目錄
         /// </summary>
         public bool UpdateErrorDirSetting(string dirPath)
         {
@@ -58,7 +58,7 @@ namespace Service.Setting
         }
 
         /// <summary>
-        /// 更新备份目录
+        /// 更新備份目錄
         /// </summary>
         public bool UpdateBackupDirSetting(string dirPath)
         {
@@ -66,7 +66,7 @@ namespace Service.Setting
         }
 
         /// <summary>
-        /// 更新备份时间
+        /// 更新備份間隔時間
         /// </summary>
         public bool UpdateBackupIntervalTimeSetting(int intervalTime)
         {
