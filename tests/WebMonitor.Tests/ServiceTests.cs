@@ -53,12 +53,15 @@ namespace WebMonitor.Tests
             Write(Path.Combine(Site, "index.html"), "index");
             Write(Path.Combine(Site, "css", "site.css"), "css");
             Write(Path.Combine(Excluded, "cache.tmp"), "cache");
+            // 名稱以排除目錄開頭的同層目錄仍要備份
+            Write(Path.Combine(Site, "skip2", "keep.html"), "keep");
 
             Assert.True(host.Get<IWebMonService>().UpdateBackupFile(host.Get<ISettingService>().GetScanDir()));
 
             Assert.Equal("index", File.ReadAllText(Path.Combine(SiteBackup, "index.html")));
             Assert.Equal("css", File.ReadAllText(Path.Combine(SiteBackup, "css", "site.css")));
             Assert.False(Directory.Exists(Path.Combine(SiteBackup, "skip")));
+            Assert.Equal("keep", File.ReadAllText(Path.Combine(SiteBackup, "skip2", "keep.html")));
         }
 
         [Fact]
@@ -123,14 +126,22 @@ namespace WebMonitor.Tests
         }
 
         [Fact]
-        public void CompareFile_MissingWatchedFolderIsReportedDeleted()
+        public void CompareFile_ReportsMissingFolderAndFilesWithoutBackup()
         {
             using var host = new ProgramHost();
+            Write(Path.Combine(Excluded, "cache.tmp"), "cache");
+            Write(Path.Combine(Site, "skip2", "new.html"), "added");
+            var scanDirs = host.Get<ISettingService>().GetScanDir();
+            scanDirs.Add(new() { DirPath = @"X:\gone" });
 
-            var error = Assert.Single(host.Get<IFileService>().CompareFile(new List<DirInfoVM>() { new() { DirPath = @"X:\gone" } }));
+            // 監看目錄尚無備份目錄：其檔案為新增，排除目錄除外，其餘目錄照常比對
+            var errors = host.Get<IFileService>().CompareFile(scanDirs);
 
-            Assert.Equal(@"X:\gone", error.DirPath);
-            Assert.Equal("被刪除", new RollbackInfoVM() { ErrType = error.ErrType }.ErrTypeString);
+            Assert.Equal(2, errors.Count);
+            Assert.Equal(Path.Combine(Site, "skip2", "new.html"), errors[0].FilePath);
+            Assert.Equal("被新增", new RollbackInfoVM() { ErrType = errors[0].ErrType }.ErrTypeString);
+            Assert.Equal(@"X:\gone", errors[1].DirPath);
+            Assert.Equal("被刪除", new RollbackInfoVM() { ErrType = errors[1].ErrType }.ErrTypeString);
         }
     }
 }

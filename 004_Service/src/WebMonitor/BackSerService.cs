@@ -47,14 +47,14 @@ namespace Service.WebMonitor
                         $@"cmd /c {createCommand}",
                         $@"cmd /c {configCommand}"
                     };
-                    // Writes the batch file to the working directory. The one-second waits give
-                    // the write and the started process time before the file is deleted. Failures
-                    // during installation are ignored, and the controller is returned either way.
+                    // Writes the batch file to the working directory and waits for it to finish
+                    // before the file is deleted. Failures during installation are ignored, and
+                    // the controller is returned either way.
                     System.IO.File.WriteAllText("backservice.bat", string.Join("\n", shell));
 
                     System.Threading.Thread.Sleep(1000);
 
-                    System.Diagnostics.Process.Start("backservice.bat");
+                    System.Diagnostics.Process.Start("backservice.bat").WaitForExit();
 
                     System.Threading.Thread.Sleep(1000);
                     // 刪除bat
@@ -75,7 +75,7 @@ namespace Service.WebMonitor
         /// <returns></returns>
         public ServiceControllerStatus GetSeviceStatus()
         {
-            var sc = GetServiceController();
+            using var sc = GetServiceController();
 
             return sc.Status;
         }
@@ -86,7 +86,7 @@ namespace Service.WebMonitor
         /// <returns></returns>
         public bool StopService()
         {
-            var sc = GetServiceController();
+            using var sc = GetServiceController();
 
             try
             {
@@ -106,7 +106,7 @@ namespace Service.WebMonitor
 
         public bool StartService()
         {
-            var sc = GetServiceController();
+            using var sc = GetServiceController();
 
             try
             {

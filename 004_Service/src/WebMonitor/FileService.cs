@@ -74,9 +74,9 @@ namespace Service.WebMonitor
                     var breakFlag = false;
                     foreach (var dirInfo in excludeScanDirList)
                     {
-                        // Exclusion is a plain substring test, so an excluded path matches
-                        // anywhere in the file path, not only as a leading folder.
-                        if (sourcePath.Contains(dirInfo.DirPath))
+                        // Exclusion matches the excluded folder as a whole path segment, so a
+                        // sibling whose name merely starts with it is still compared.
+                        if ((sourcePath + Path.DirectorySeparatorChar).Contains(dirInfo.DirPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                         {
                             breakFlag = true;
                             break;
@@ -144,8 +144,8 @@ namespace Service.WebMonitor
                 }
 
 
-                // 檢查這個掃描目錄，有沒有額外的檔案
-                var targetDirList = Directory.GetFiles(targetDir, "*.*", SearchOption.AllDirectories);
+                // 檢查這個掃描目錄，有沒有額外的檔案；尚未備份的目錄沒有備份檔可查
+                var targetDirList = Directory.Exists(targetDir) ? Directory.GetFiles(targetDir, "*.*", SearchOption.AllDirectories) : new string[0];
 
                 foreach (var targetPath in targetDirList)
                 {
@@ -167,7 +167,7 @@ namespace Service.WebMonitor
                     var breakFlag = false;
                     foreach (var dirInfo in excludeScanDirList)
                     {
-                        if (sourcePath.Contains(dirInfo.DirPath))
+                        if ((sourcePath + Path.DirectorySeparatorChar).Contains(dirInfo.DirPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                         {
                             breakFlag = true;
                             break;
@@ -264,6 +264,11 @@ namespace Service.WebMonitor
                     catch (Exception exc)
                     {
                         rollbackInfo.Success = false;
+                        rollbackInfo.FailedMessage = exc.Message;
+                        LogEventInfo eventInfo = new LogEventInfo();
+                        eventInfo.Message = $"還原發生錯誤，ErrorMessage:{exc.Message}，目錄:{sourceDir}";
+                        eventInfo.Properties["UserId"] = WindowsIdentity.GetCurrent().Name;
+                        _logger.Error(eventInfo);
                     }
                     rollbackInfos.Add(rollbackInfo);
                 }

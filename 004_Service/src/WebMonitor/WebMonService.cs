@@ -205,7 +205,7 @@ namespace Service.WebMonitor
 
                         foreach (var excludeDirPath in excludeDirPaths)
                         {
-                            if (item.Contains(excludeDirPath))
+                            if ((item + Path.DirectorySeparatorChar).Contains(excludeDirPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                             {
                                 isExcludeDir = true;
                                 break;
@@ -220,9 +220,9 @@ namespace Service.WebMonitor
                         }
                         catch (Exception exc)
                         {
-                            // A directory failure is logged and skipped; file copies into that
-                            // directory may then throw.
-                            _logEventInfo.Message = $"新增路徑失敗";
+                            // A directory failure is logged with its cause and skipped; file
+                            // copies into that directory may then throw.
+                            _logEventInfo.Message = $"新增路徑失敗，ErrorMessage:{exc.Message}";
                             _logger.Error(_logEventInfo);
                         }
 
@@ -236,7 +236,7 @@ namespace Service.WebMonitor
 
                         foreach (var excludeDirPath in excludeDirPaths)
                         {
-                            if (item.Contains(excludeDirPath))
+                            if ((item + Path.DirectorySeparatorChar).Contains(excludeDirPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                             {
                                 isExcludeDir = true;
                                 break;
