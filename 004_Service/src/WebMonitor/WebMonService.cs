@@ -171,8 +171,8 @@ namespace Service.WebMonitor
             // 掃描目錄
             List<string> scanDirPaths = dirInfos.Where(t => !t.IsExclude).Select(t => t.DirPath).ToList();
 
-            // 排除目錄
-            List<string> excludeDirPaths = dirInfos.Where(t => t.IsExclude).Select(t => t.DirPath).ToList();
+            // 排除目錄，結尾加上分隔字元，只比對完整的目錄名稱
+            List<string> excludeDirPaths = dirInfos.Where(t => t.IsExclude).Select(t => t.DirPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar).ToList();
 
             return action.CreateAction(() =>
             {
@@ -205,7 +205,7 @@ namespace Service.WebMonitor
 
                         foreach (var excludeDirPath in excludeDirPaths)
                         {
-                            if ((item + Path.DirectorySeparatorChar).Contains(excludeDirPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
+                            if ((item + Path.DirectorySeparatorChar).Contains(excludeDirPath))
                             {
                                 isExcludeDir = true;
                                 break;
@@ -236,7 +236,7 @@ namespace Service.WebMonitor
 
                         foreach (var excludeDirPath in excludeDirPaths)
                         {
-                            if ((item + Path.DirectorySeparatorChar).Contains(excludeDirPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
+                            if ((item + Path.DirectorySeparatorChar).Contains(excludeDirPath))
                             {
                                 isExcludeDir = true;
                                 break;
