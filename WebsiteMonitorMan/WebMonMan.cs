@@ -62,7 +62,7 @@ namespace WebsiteMonitorMan
         {
             try
             {
-                lblServiceStatus.Text = $"服務狀態：{_backSerService.GetSeviceStatus()}";
+                lblServiceStatus.Text = $"服務狀態：{_backSerService.GetServiceStatus()}";
             }
             catch (Exception exc)
             {

@@ -8,7 +8,7 @@ namespace IService.WebMonitor
     /// </summary>
     public interface IBackSerService
     {
-        ServiceControllerStatus GetSeviceStatus();
+        ServiceControllerStatus GetServiceStatus();
         ServiceController GetServiceController();
 
         bool StartService();

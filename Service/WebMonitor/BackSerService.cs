@@ -73,7 +73,7 @@ namespace Service.WebMonitor
         /// 取得服務狀態
         /// </summary>
         /// <returns></returns>
-        public ServiceControllerStatus GetSeviceStatus()
+        public ServiceControllerStatus GetServiceStatus()
         {
             using var sc = GetServiceController();
 
