@@ -71,18 +71,18 @@ namespace Service.WebMonitor
                     var targetPath = Path.Combine(backupDir, item.Replace(":", ""));
 
                     // 排除指定目錄，如果是指定目錄的檔案則不進行比對
-                    var breakFlag = false;
+                    var isExcludeDir = false;
                     foreach (var dirInfo in excludeScanDirList)
                     {
                         // Exclusion matches the excluded folder as a whole path segment, so a
                         // sibling whose name merely starts with it is still compared.
                         if ((sourcePath + Path.DirectorySeparatorChar).Contains(dirInfo.DirPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                         {
-                            breakFlag = true;
+                            isExcludeDir = true;
                             break;
                         }
                     }
-                    if (breakFlag)
+                    if (isExcludeDir)
                     {
                         continue;
                     }
@@ -100,14 +100,14 @@ namespace Service.WebMonitor
                     // 檔案是否有被異動過，比對檔案的byte是否相同
                     else
                     {
-                        using (FileStream hashSource = File.OpenRead(sourcePath), hashBackup = File.OpenRead(targetPath))
+                        using (FileStream sourceStream = File.OpenRead(sourcePath), backupStream = File.OpenRead(targetPath))
                         {
                             // Files that differ in length are reported as modified without reading
                             // their bytes.
-                            if (hashSource.Length != hashBackup.Length)
+                            if (sourceStream.Length != backupStream.Length)
                             {
-                                hashSource.Close();
-                                hashBackup.Close();
+                                sourceStream.Close();
+                                backupStream.Close();
                                 errorFiles.Add(new ErrorFileInfoVM()
                                 {
                                     DirPath = scanDir.DirPath,
@@ -124,9 +124,9 @@ namespace Service.WebMonitor
                             // together.
                             do
                             {
-                                byteValueSource = hashSource.ReadByte();
+                                byteValueSource = sourceStream.ReadByte();
 
-                                byteValueBackup = hashBackup.ReadByte();
+                                byteValueBackup = backupStream.ReadByte();
                             } while ((byteValueSource == byteValueBackup) && (byteValueSource != -1));
 
                             if (byteValueSource != byteValueBackup)
@@ -155,25 +155,25 @@ namespace Service.WebMonitor
                     // prefix with no trailing backslash.
                     var sourcePath = targetPath.Replace(backupDir, "");
 
-                    var tmpIndex01 = sourcePath.IndexOf("\\");
+                    var separatorIndex = sourcePath.IndexOf("\\");
 
-                    sourcePath = sourcePath.Substring(tmpIndex01 + 1);
+                    sourcePath = sourcePath.Substring(separatorIndex + 1);
 
-                    tmpIndex01 = sourcePath.IndexOf("\\");
+                    separatorIndex = sourcePath.IndexOf("\\");
 
-                    sourcePath = sourcePath.Substring(0, tmpIndex01) + ":" + sourcePath.Substring(tmpIndex01);
+                    sourcePath = sourcePath.Substring(0, separatorIndex) + ":" + sourcePath.Substring(separatorIndex);
 
                     // 排除指定目錄，如果是指定目錄的檔案則不進行比對
-                    var breakFlag = false;
+                    var isExcludeDir = false;
                     foreach (var dirInfo in excludeScanDirList)
                     {
                         if ((sourcePath + Path.DirectorySeparatorChar).Contains(dirInfo.DirPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                         {
-                            breakFlag = true;
+                            isExcludeDir = true;
                             break;
                         }
                     }
-                    if (breakFlag)
+                    if (isExcludeDir)
                     {
                         continue;
                     }
@@ -230,33 +230,33 @@ namespace Service.WebMonitor
                         // parent folder.
                         foreach (var path in Directory.GetDirectories(targetDir, "*", SearchOption.AllDirectories))
                         {
-                            var hashPath = path.Replace(backupDir, "");
+                            var restorePath = path.Replace(backupDir, "");
 
-                            var tmpIndex01 = hashPath.IndexOf("\\");
+                            var separatorIndex = restorePath.IndexOf("\\");
 
-                            hashPath = hashPath.Substring(tmpIndex01 + 1);
+                            restorePath = restorePath.Substring(separatorIndex + 1);
 
-                            tmpIndex01 = hashPath.IndexOf("\\");
+                            separatorIndex = restorePath.IndexOf("\\");
 
-                            hashPath = hashPath.Substring(0, tmpIndex01) + ":" + hashPath.Substring(tmpIndex01);
+                            restorePath = restorePath.Substring(0, separatorIndex) + ":" + restorePath.Substring(separatorIndex);
 
-                            Directory.CreateDirectory(hashPath);
+                            Directory.CreateDirectory(restorePath);
                         }
 
                         foreach (var backupPath in Directory.GetFiles(targetDir, "*.*", SearchOption.AllDirectories))
                         {
-                            var hashPath = backupPath.Replace(backupDir, "");
+                            var restorePath = backupPath.Replace(backupDir, "");
 
-                            var tmpIndex01 = hashPath.IndexOf("\\");
+                            var separatorIndex = restorePath.IndexOf("\\");
 
-                            hashPath = hashPath.Substring(tmpIndex01 + 1);
+                            restorePath = restorePath.Substring(separatorIndex + 1);
 
-                            tmpIndex01 = hashPath.IndexOf("\\");
+                            separatorIndex = restorePath.IndexOf("\\");
 
-                            hashPath = hashPath.Substring(0, tmpIndex01) + ":" + hashPath.Substring(tmpIndex01);
+                            restorePath = restorePath.Substring(0, separatorIndex) + ":" + restorePath.Substring(separatorIndex);
 
 
-                            System.IO.File.Copy(backupPath, hashPath, true);
+                            System.IO.File.Copy(backupPath, restorePath, true);
                         }
 
                         rollbackInfo.Success = true;
@@ -287,23 +287,23 @@ namespace Service.WebMonitor
                     var backupDir = _config.GetValue<string>("BackupDir");
 
                     // 最後一個\的位置，用來知道原檔的目錄名稱
-                    var index01 = dirInfo.DirPath.LastIndexOf("\\");
+                    var lastSeparatorIndex = dirInfo.DirPath.LastIndexOf("\\");
 
                     // Keeps the leading backslash, e.g. "D:\Web" gives "\Web", so moved files land
                     // under errorDirRootPath\Web.
-                    var lastDirName = dirInfo.DirPath.Substring(index01);
+                    var lastDirName = dirInfo.DirPath.Substring(lastSeparatorIndex);
 
                     // 錯誤檔案原本的路徑
-                    var temp = errorFile.FilePath;
+                    var filePath = errorFile.FilePath;
 
                     // 備份原檔的路徑
-                    var hashPath = Path.Combine(backupDir, errorFile.FilePath.Replace(":", ""));
+                    var backupPath = Path.Combine(backupDir, errorFile.FilePath.Replace(":", ""));
 
-                    var rollBackPath = temp.Replace(dirInfo.DirPath, errorDirRootPath + lastDirName);
+                    var rollBackPath = filePath.Replace(dirInfo.DirPath, errorDirRootPath + lastDirName);
 
-                    var fileRootPath = Directory.GetParent(temp).ToString();
+                    var fileRootPath = Directory.GetParent(filePath).ToString();
 
-                    var notChangeRootPath = Directory.GetParent(rollBackPath).ToString();
+                    var rollBackRootPath = Directory.GetParent(rollBackPath).ToString();
 
                     try
                     {
@@ -318,26 +318,26 @@ namespace Service.WebMonitor
                             case ErrTypeEnum.FileNotFound:
                                 // overwrite is false, so the copy fails if a file appeared at the
                                 // path after the scan.
-                                File.Copy(hashPath, temp, false);
+                                File.Copy(backupPath, filePath, false);
                                 break;
                             // 檔案異動，先移動被異動的檔案後還原
                             case ErrTypeEnum.FileModified:
-                                if (!Directory.Exists(notChangeRootPath))
+                                if (!Directory.Exists(rollBackRootPath))
                                 {
-                                    Directory.CreateDirectory(notChangeRootPath);
+                                    Directory.CreateDirectory(rollBackRootPath);
                                 }
                                 // The altered file is moved aside before the backup is copied over
                                 // its path; the copy with overwrite false relies on this order.
-                                File.Move(temp, rollBackPath);
-                                File.Copy(hashPath, temp, false);
+                                File.Move(filePath, rollBackPath);
+                                File.Copy(backupPath, filePath, false);
                                 break;
                             // 檔案多增，移動多增的檔案
                             case ErrTypeEnum.FileRedundancy:
-                                if (!Directory.Exists(notChangeRootPath))
+                                if (!Directory.Exists(rollBackRootPath))
                                 {
-                                    Directory.CreateDirectory(notChangeRootPath);
+                                    Directory.CreateDirectory(rollBackRootPath);
                                 }
-                                File.Move(temp, rollBackPath);
+                                File.Move(filePath, rollBackPath);
                                 break;
                             default:
                                 break;
@@ -349,7 +349,7 @@ namespace Service.WebMonitor
                         rollbackInfo.Success = false;
                         rollbackInfo.FailedMessage = exc.Message;
                         LogEventInfo eventInfo = new LogEventInfo();
-                        eventInfo.Message = $"還原發生錯誤，ErrorMessage:{exc.Message}，檔案:{temp}";
+                        eventInfo.Message = $"還原發生錯誤，ErrorMessage:{exc.Message}，檔案:{filePath}";
                         eventInfo.Properties["UserId"] = WindowsIdentity.GetCurrent().Name;
                         _logger.Error(eventInfo);
                     }
