@@ -31,7 +31,7 @@ namespace Service.WebMonitor
             {
                 _ = sc.Status;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 try
                 {
@@ -60,7 +60,7 @@ namespace Service.WebMonitor
                     // 刪除bat
                     System.IO.File.Delete("backservice.bat");
                 }
-                catch (Exception exc)
+                catch (Exception)
                 {
 
                 }
@@ -98,7 +98,7 @@ namespace Service.WebMonitor
                 }
                 return false;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -118,7 +118,7 @@ namespace Service.WebMonitor
                 }
                 return false;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }

@@ -48,8 +48,6 @@ namespace Service.WebMonitor
 
                 // Path mapping rule: the backup copy of a path is BackupDir joined with the path
                 // minus its colons, e.g. "D:\Web\a.txt" maps to BackupDir\D\Web\a.txt.
-                var sourceRootDir = Path.GetFullPath(Path.Combine(sourceDir, @".."));
-
                 var targetDir = Path.Combine(backupDir, sourceDir.Replace(":", ""));
 
                 // 來源資料夾不存在則新增錯誤訊息
@@ -219,8 +217,6 @@ namespace Service.WebMonitor
                     // 目的地目錄，預計要還原的路徑
                     var sourceDir = errorFile.DirPath;
 
-                    var sourceRootDir = Path.GetFullPath(Path.Combine(sourceDir, @".."));
-
                     // 來源目錄(備份檔路徑)
                     var targetDir = Path.Combine(backupDir, sourceDir.Replace(":", ""));
 
@@ -280,8 +276,6 @@ namespace Service.WebMonitor
                     var dirInfo = dirInfos
                          .Where(y => errorFile.DirPath == y.DirPath)
                          .FirstOrDefault();
-
-                    var sourceRootDir = Path.GetFullPath(Path.Combine(dirInfo.DirPath, @".."));
 
                     // 備份檔案根目錄
                     var backupDir = _config.GetValue<string>("BackupDir");

@@ -7,13 +7,8 @@ using System.Net.Sockets;
 using System.Security.Principal;
 using System.Text;
 using System.Threading.Tasks;
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Text;
-using System.Threading.Tasks;
 using IService.Email;
 using IService.Setting;
 using Microsoft.Extensions.Configuration;
@@ -181,9 +176,6 @@ namespace Service.WebMonitor
                 {
                     // 備份目錄
                     var backupDir = _config.GetValue<string>("BackupDir");
-
-                    // 備份根目錄
-                    var backupRootDir = Path.GetFullPath(Path.Combine(scanRootDir, @".."));
 
                     // 掃描目錄的備份路徑
                     var scanBackupDir = Path.Combine(backupDir, scanRootDir.Replace(":", ""));
