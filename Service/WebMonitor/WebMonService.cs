@@ -79,11 +79,11 @@ namespace Service.WebMonitor
 
                 List<RollbackInfoVM> rollbackInfos = new List<RollbackInfoVM>();
 
-                ImpersonationService action = new ImpersonationService(_logEventInfo, _config);
+                ImpersonationService impersonationService = new ImpersonationService(_logEventInfo, _config);
 
                 // Rollback runs under the impersonated identity. When it cannot be switched, every
                 // error is reported as failed with a role-switch message.
-                if (!action.CreateAction(() => rollbackInfos = _fileService.RollbackFile(errorFiles, scanDirList, targetDir)))
+                if (!impersonationService.CreateAction(() => rollbackInfos = _fileService.RollbackFile(errorFiles, scanDirList, targetDir)))
                 {
                     rollbackInfos = new List<RollbackInfoVM>();
                     errorFiles.ForEach(t =>
@@ -161,7 +161,7 @@ namespace Service.WebMonitor
         {
             // Rebuilds the backup from the live folders under the impersonated identity; the
             // return value is whether that identity switch succeeded.
-            ImpersonationService action = new ImpersonationService(_logEventInfo, _config);
+            ImpersonationService impersonationService = new ImpersonationService(_logEventInfo, _config);
 
             // 掃描目錄
             List<string> scanDirPaths = dirInfos.Where(t => !t.IsExclude).Select(t => t.DirPath).ToList();
@@ -169,7 +169,7 @@ namespace Service.WebMonitor
             // 排除目錄，結尾加上分隔字元，只比對完整的目錄名稱
             List<string> excludeDirPaths = dirInfos.Where(t => t.IsExclude).Select(t => t.DirPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar).ToList();
 
-            return action.CreateAction(() =>
+            return impersonationService.CreateAction(() =>
             {
                 // 逐一掃描掃描目錄
                 foreach (var scanRootDir in scanDirPaths)
