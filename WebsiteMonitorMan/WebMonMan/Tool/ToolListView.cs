@@ -10,7 +10,7 @@ namespace WebMonMan.Tool
     {
         private ListView listView;
         public List<string> ValueData { get; private set; }
-        private readonly int firstColumn = 20;
+        private readonly int firstColumnWidth = 20;
 
         public ToolListView(ListView listView)
         {
@@ -37,7 +37,7 @@ namespace WebMonMan.Tool
 
             // Blank spacer column, always added first, so data columns are offset by one from the
             // models list.
-            listView.Columns.Add("", firstColumn);
+            listView.Columns.Add("", firstColumnWidth);
 
             foreach (ListViewColumnVM item in models)
             {
